@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CamPos : MonoBehaviour
+{
+    public float deep;
+}
