@@ -10,16 +10,6 @@ public enum AppType
 
 
 
-/// <summary>
-/// Buggy to Truck are 0 to 3, so reordering or inserting changes what stored values mean.
-/// </summary>
-public enum TypeCar
-{
-    Buggy,
-    HotRot,
-    SUV,
-    Truck
-}
 /*
  * This file has the structures of all possible return values for record events and unique user calculations
  */
