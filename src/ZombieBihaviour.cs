@@ -155,8 +155,8 @@ public class ZombieBihaviour : MonoBehaviour
         // element 0 gets the reverse of the limb setting.
         rigsDoll[0].useGravity = !flag;
         collsDoll[0].enabled = !flag;
-        // Pays 2 coins at most once per zombie, with even odds on each call until paid.
-        if (Random.Range(0, 2) == 1 && !addMoney)
+        // A death pays 2 coins at most once per zombie, with even odds on each call until paid.
+        if (flag && Random.Range(0, 2) == 1 && !addMoney)
         {
             GameController.instance.AddMoney(2);
             addMoney = true;
