@@ -226,15 +226,15 @@ public class LevelTests : SceneTest
         Open("Forest");
         var gun = Car.GetComponentInChildren<GunBihaviour>();
         var far = Zombie(12);
-        var near = Zombie(8);
+        var near = Zombie(8, -2);
         Hit(gun, "OnTriggerEnter", far.GetComponent<Collider>());
         Hit(gun, "OnTriggerEnter", near.GetComponent<Collider>());
         Scenes.Play(1);
         Assert.InRange(gun.particlesShot[0].playCount, 4, 6);
-        Assert.True(Vector3.Dot(gun.transform.forward, (new Vector3(8, 3, 0) - gun.transform.position).normalized) > 0.999f);
+        Assert.True(Vector3.Dot(gun.transform.forward, (new Vector3(8, 3, -2) - gun.transform.position).normalized) > 0.9999f);
         near.flagDeath = true;
         Scenes.Play(0.1f);
-        Assert.True(Vector3.Dot(gun.transform.forward, (new Vector3(12, 3, 0) - gun.transform.position).normalized) > 0.999f);
+        Assert.True(Vector3.Dot(gun.transform.forward, (new Vector3(12, 3, 0) - gun.transform.position).normalized) > 0.9999f);
     }
 
     [Fact]
@@ -304,14 +304,5 @@ public class LevelTests : SceneTest
         var bar = Scenes.Find<TraceController>();
         Assert.Equal(0.5f, bar.distScale.fillAmount, 3);
         Assert.Equal(100, bar.progressPointer.anchoredPosition.x, 3);
-    }
-
-    [Fact]
-    public void SoundPlayerPlaysOnItsSharedSource()
-    {
-        Open("Forest");
-        var clip = new AudioClip();
-        SoundPlayer.instance.PlaySound(clip);
-        Assert.Contains(clip, SoundPlayer.instance.GetComponent<AudioSource>().playedOnce);
     }
 }

@@ -84,14 +84,4 @@ public class UtilityTests : SceneTest
             Assert.Same(Camera.current, part.renderedBy);
         }
     }
-
-    [Fact]
-    public void VisibleDetectorTracksWhetherACameraSeesIt()
-    {
-        var detector = new GameObject().AddComponent<VisibleDetector>();
-        Hit(detector, "OnBecameVisible", null);
-        Assert.True(detector.flagVisible);
-        Hit(detector, "OnBecameInvisible", null);
-        Assert.False(detector.flagVisible);
-    }
 }

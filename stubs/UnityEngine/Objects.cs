@@ -16,7 +16,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) => Host.doomed.Add(obj);

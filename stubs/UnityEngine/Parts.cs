@@ -126,7 +126,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point, normal;
-        public Collider collider;
     }
 
     public class Camera : Behaviour
@@ -170,7 +169,7 @@ namespace UnityEngine
                 best = near;
                 var normal = new float[3];
                 normal[face] = -Math.Sign(ray.direction[face]);
-                hit = new RaycastHit { point = ray.origin + ray.direction * near, normal = new Vector3(normal[0], normal[1], normal[2]), collider = c };
+                hit = new RaycastHit { point = ray.origin + ray.direction * near, normal = new Vector3(normal[0], normal[1], normal[2]) };
             }
             return best < float.MaxValue;
         }
