@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Runs the code that builds objects, then wakes them, so that their fields are set before Awake.</summary>
-        public static void Build(Action build)
+        static void Build(Action build)
         {
             building = true;
             try { build(); } finally { building = false; }
