@@ -59,7 +59,7 @@ public class CarsLoader : MonoBehaviour {
         currCar.maxFuel = currCar.maxFuel * (fuelCount * 0.3f + 1f);
         currCar.maxAccelFuel = currCar.maxAccelFuel * (accelCount * 0.3f + 1f);
 
-        GameController.instance.scriptCar = currCar.GetComponent<CarUserControl>();
+        GameController.instance.scriptCar = currCar;
 
 
 

@@ -59,7 +59,7 @@ public class ZombieSpauner : MonoBehaviour {
                     // Cells are 3 apart on x with up to 1 unit jitter, 1.3 apart on z; i=0, j=2
                     // gives x about -3 and z +2.6 from the spawner.
                     Vector3 pos=new Vector3(transform.position.x - 3f + 3 * i + Random.Range(-1f, 1f), transform.position.y, transform.position.z - 1.3f + 1.3f * j);
-                    GameObject objZombInst = GameObject.Instantiate(objZomb, pos, dir) as GameObject;
+                    GameObject objZombInst = GameObject.Instantiate(objZomb, pos, dir);
                     objsZombie.Add(objZombInst.GetComponent<ZombieBihaviour>());
                     // iter grows with every Add, so it indexes the entry just added.
                     objsZombie[iter].SetTextura(texture);
