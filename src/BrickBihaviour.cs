@@ -49,8 +49,7 @@ public class BrickBihaviour : MonoBehaviour {
 			{
 				// The index starts at 1, so element 0 is never destroyed here.
 				// GetComponentsInChildren lists this object's own collider before its children's.
-				GameObject g = collidersBrick[iter].gameObject;
-				Destroy(g);
+				Destroy(collidersBrick[iter].gameObject);
 				iter++;
 				pause = 0;
 				if (iter >= collidersBrick.Length)

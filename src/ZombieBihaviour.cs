@@ -135,8 +135,7 @@ public class ZombieBihaviour : MonoBehaviour
         {
             // Same push for every body and the sign is dropped, e.g. upForce -0.5 gives 100
             // upward.
-            float f = Mathf.Abs(200f*upForce);
-            r.AddForce(Vector3.up * (f), ForceMode.Impulse);
+            r.AddForce(Vector3.up * Mathf.Abs(200f*upForce), ForceMode.Impulse);
         }
     }
 
@@ -206,7 +205,7 @@ public class ZombieBihaviour : MonoBehaviour
    /// </summary>
    public void ArmorCollide()
     {
-        rigsDoll[0].AddForce(Vector3.up * (300f), ForceMode.Impulse);
+        rigsDoll[0].AddForce(Vector3.up * 300f, ForceMode.Impulse);
         OnOff(true);
         flagDeath = true;
         state = 2;
