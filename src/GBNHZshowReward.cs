@@ -23,9 +23,6 @@ public class GBNHZshowReward : MonoBehaviour {
 
     // Use this for initialization
      void Awake() {
-         
-     loadtime =3.5f;
-	 updatetime = 10000;
 	 // Fetching starts on Awake, so the loading window begins as soon as the object exists.
 	 ShowReward();   
      }
