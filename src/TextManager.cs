@@ -11,12 +11,12 @@ public class TextManager : MonoBehaviour {
     int state = 0;
     float time = 0.0f;
     float k = 0.0f;
-    Color c1, c2;
+    Color colorShown, colorHidden;
 	// Use this for initialization
 	void Start () {
         instance = this;
-        c1 = Color.white;
-        c2 = new Color(c1.r, c1.g, c1.b, 0.0f);
+        colorShown = Color.white;
+        colorHidden = new Color(colorShown.r, colorShown.g, colorShown.b, 0.0f);
 	}
 	
 	// Update is called once per frame
@@ -36,7 +36,7 @@ public class TextManager : MonoBehaviour {
         {
             // Steps once per frame, not per second: about 20 frames from opaque to transparent.
             k += 0.05f;
-            textFile.color = Color.Lerp(c1, c2, k);
+            textFile.color = Color.Lerp(colorShown, colorHidden, k);
             if (k > 1f)
             {
                 state = 0;

@@ -12,13 +12,13 @@ public class ZombieBihaviour : MonoBehaviour
     Collider[] collsDoll;
     int state = 0;
     float pause = 0f;
-    float pause1 = 0f;
-    float heals = 10f;
+    float pauseTurn = 0f;
+    float health = 10f;
     VisibleDetector camDetector;
     float speed = 0.0f;
     public bool flagDeath = false;
     static int nameCounter;
-    bool addMoney = false;
+    bool moneyAdded = false;
 	// Use this for initialization
 	void Start () {
         name += nameCounter.ToString();
@@ -81,20 +81,20 @@ public class ZombieBihaviour : MonoBehaviour
                 transform.rotation *= Quaternion.Euler(0, 180, 0);
             else
             {
-                pause1 = Random.Range(0f, 2f);
+                pauseTurn = Random.Range(0f, 2f);
                 anim.SetInteger("walk", 0);
                 state = 4;
             }
         }
         else if (state == 4)
         {
-            if (pause1 <= 0f)
+            if (pauseTurn <= 0f)
             {
                 state = 5;
             }
             else
             {
-                pause1 -= Time.deltaTime;
+                pauseTurn -= Time.deltaTime;
             }
         }
         else if (state == 5)
@@ -155,10 +155,10 @@ public class ZombieBihaviour : MonoBehaviour
         rigsDoll[0].useGravity = !flag;
         collsDoll[0].enabled = !flag;
         // A death pays 2 coins at most once per zombie, with even odds on each call until paid.
-        if (flag && Random.Range(0, 2) == 1 && !addMoney)
+        if (flag && Random.Range(0, 2) == 1 && !moneyAdded)
         {
             GameController.instance.AddMoney(2);
-            addMoney = true;
+            moneyAdded = true;
         }
     }
 
@@ -185,8 +185,8 @@ public class ZombieBihaviour : MonoBehaviour
     }
     public void OnParticleCollision(GameObject obj)
     {
-        heals -= GunBihaviour.killPower;
-        if (heals <= 0f)
+        health -= GunBihaviour.killPower;
+        if (health <= 0f)
         {
             state = 1;
             OnOff(true);
