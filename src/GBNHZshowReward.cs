@@ -76,8 +76,7 @@ if(adState.Equals("hide")){
     /// </summary>
     void PauseOn(){
 
-        if (Time.timeScale == 0)
-            isPause = true;
+        isPause = Time.timeScale == 0;
         Time.timeScale = 0;
         AudioListener.volume = 0;
     } 
@@ -88,7 +87,6 @@ if(adState.Equals("hide")){
         if (isPause)
         {
             Time.timeScale = 0;
-            isPause = false;
         }
 
         AudioListener.volume = 1;

@@ -22,6 +22,17 @@ public class AdsTests : SceneTest
     }
 
     [Fact]
+    public void RewardedAdKeepsAPauseThatWasOn()
+    {
+        Open("menu");
+        Time.timeScale = 0;
+        Scenes.Find<GBNHZbtnReward>().OnClick();
+        Scenes.Play(1.6f);
+        Assert.Equal(30, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
     public void RewardedAdGivesUpAfterThreeAndAHalfSecondsWithNoFill()
     {
         Open("menu");
