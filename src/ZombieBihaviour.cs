@@ -186,7 +186,7 @@ public class ZombieBihaviour : MonoBehaviour
     public void OnParticleCollision(GameObject obj)
     {
         health -= GunBihaviour.killPower;
-        if (health <= 0f)
+        if (health <= 0f && !flagDeath)
         {
             state = 1;
             OnOff(true);

@@ -200,6 +200,9 @@ public class LevelTests : SceneTest
         Assert.False(zombie.flagDeath);
         Hit(zombie, "OnParticleCollision", Car.gameObject);
         Assert.True(zombie.flagDeath);
+        Scenes.Play(1);
+        Hit(zombie, "OnParticleCollision", Car.gameObject);
+        Assert.Single(Scenes.Find<SoundPlayer>().GetComponent<AudioSource>().playedOnce);
     }
 
     [Fact]
