@@ -19,7 +19,7 @@ public class ShowTimeSaver : MonoBehaviour {
         }
         else
         {
-            pauseSave = gbnhZShow.t;
+            pauseSave += Time.unscaledDeltaTime;
         }
         
 

@@ -119,9 +119,11 @@ public class AdsTests : SceneTest
     {
         PlayerPrefs.SetFloat("ShowTime", 50);
         Open("menu");
-        Scenes.Play(1);
+        Scenes.Play(4.9f);
+        Assert.Equal(50, PlayerPrefs.GetFloat("ShowTime"));
+        Scenes.Play(0.2f);
         float saved = PlayerPrefs.GetFloat("ShowTime");
-        Assert.InRange(saved, 48.9f, 49.9f);
-        Assert.InRange(Scenes.Find<GBNHZshow>().t, saved - 0.05f, saved);
+        Assert.InRange(saved, 44.8f, 45.1f);
+        Assert.InRange(Scenes.Find<GBNHZshow>().t, saved - 0.2f, saved);
     }
 }
